@@ -36,8 +36,8 @@ public class Health : MonoBehaviour
 
     public void Death()
     {
-        // Only sets the animator flag; the scene change presumably comes from RedDeath or
-        // BlueDeath, which nothing shown calls.
+        // Only sets the animator flag; the death clip's animation event then calls RedDeath or
+        // BlueDeath, which change the scene.
         _animator.SetBool("ManDown", true);
     }
 
