@@ -125,7 +125,7 @@ public class GameObject : Object
         }
     }
 
-    private void Wake()
+    internal void Wake()
     {
         if (activeInHierarchy && !Engine.Loading)
         {
@@ -324,7 +324,7 @@ public static class Engine
         Loading = true;
         Scenes[buildIndex].Build();
         Loading = false;
-        Objects.Where(o => o.activeInHierarchy).SelectMany(o => o.Components).ToList().ForEach(Wake);
+        Objects.Where(o => o.transform.parent == null).ToList().ForEach(o => o.Wake());
     }
 
     public static void Frame()
