@@ -82,13 +82,13 @@ public static class Program
             var animator = plane.GetComponent<Animator>().Parameters;
             parts.Add($"{plane.name} active {plane.activeSelf} at {(Vector2)plane.transform.position} v{body.velocity}"
                 + $" facing {(plane.transform.right.X > 0 ? "right" : "left")} gravity {body.gravityScale}"
-                + $" health {Named(plane.name + "Slider").GetComponent<Slider>().value:0.00}"
+                + $" health {Health(plane.name):0.00}"
                 + $" Vertical {animator.GetValueOrDefault("Vertical", 0f)} ManDown {animator.GetValueOrDefault("ManDown", false)}"
                 + $" Movement {plane.GetComponent<Movement>().enabled} Shooting {plane.GetComponent<Shooting>().enabled}");
         }
         if (Named("TheMenu") is { } menu)
         {
-            parts.Add($"bullets {Engine.Objects.Count(o => o.activeSelf && o.GetComponent<Projectile>() != null)}");
+            parts.Add($"bullets {Bullets}");
             parts.Add($"pause menu {(menu.activeSelf ? "shown" : "hidden")}");
         }
         if (Engine.Selected != null)
@@ -100,7 +100,12 @@ public static class Program
         return string.Join(" | ", parts);
     }
 
-    private static GameObject Named(string name) => Engine.Objects.FirstOrDefault(o => o.name == name);
+    public static GameObject Named(string name) => Engine.Objects.FirstOrDefault(o => o.name == name);
+
+    public static float Health(string plane) => Named(plane + "Slider").GetComponent<Slider>().value;
+
+    // Pooled bullets in flight.
+    public static int Bullets => Engine.Objects.Count(o => o.activeSelf && o.GetComponent<Projectile>() != null);
 
     // Sets a script's serialized fields, as the scene loader does: name, value, name, value...
     private static T Set<T>(T script, params object[] fields)

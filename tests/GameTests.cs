@@ -2,7 +2,6 @@ using System.Linq;
 using FMOD.Studio;
 using UnityEngine;
 using UnityEngine.SceneManagement;
-using UnityEngine.UI;
 using Xunit;
 
 // The engine stand-in is static, so the tests are in one class: each starts in the start's Arena.
@@ -18,22 +17,17 @@ public class GameTests
     }
 
     private static string Scene => SceneManager.GetActiveScene().name;
-    private static int Bullets => Engine.Objects.Count(o => o.activeSelf && o.GetComponent<Projectile>() != null);
-
-    private static GameObject Get(string name) => Engine.Objects.First(o => o.name == name);
-
-    private static float Health(string plane) => Get(plane + "Slider").GetComponent<Slider>().value;
 
     [Fact]
     public void AxesFlyThePlaneAndReversingTurnsIt()
     {
-        var red = Get("Red");
+        var red = Program.Named("Red");
         Program.Feed("2: Horizontal1=1, Vertical1=-1");
         Assert.Equal("(5.00, -3.29)", red.GetComponent<Rigidbody2D>().velocity.ToString());
         Assert.Equal(-3f, red.GetComponent<Animator>().Parameters["Vertical"]);
         Program.Feed("Horizontal1=-1");
         Assert.True(red.transform.right.X < -0.99f);
-        Assert.True(Get("RedSlider").transform.right.X > 0.99f);
+        Assert.True(Program.Named("RedSlider").transform.right.X > 0.99f);
     }
 
     [Fact]
@@ -41,17 +35,17 @@ public class GameTests
     {
         Program.Feed("Fire1");
         var bullet = Engine.Objects.Single(o => o.activeSelf && o.GetComponent<Projectile>() != null);
-        Assert.Equal(Get("RedFirePoint").transform.position, bullet.transform.position);
+        Assert.Equal(Program.Named("RedFirePoint").transform.position, bullet.transform.position);
         Assert.Contains("event:/Shoot", EventInstance.Started);
         Program.Feed("70:");
-        Assert.Equal(9, Health("Blue"));
+        Assert.Equal(9, Program.Health("Blue"));
         Assert.False(bullet.activeSelf);
     }
 
     [Fact]
     public void BlueShotDownMakesRedTheWinner()
     {
-        var animator = Get("Blue").GetComponent<Animator>();
+        var animator = Program.Named("Blue").GetComponent<Animator>();
         for (var i = 0; i < 10; i++)
         {
             Program.Feed("Fire1");
@@ -74,10 +68,10 @@ public class GameTests
     public void RammingCostsBothAndPushesEachBack()
     {
         Program.Feed("70: Horizontal1=1");
-        Assert.Equal(8, Health("Red"));
-        Assert.Equal(8, Health("Blue"));
-        Assert.True(Get("Red").transform.position.X < 1.5f);
-        Assert.Equal(6, Get("Blue").transform.position.X, 3);
+        Assert.Equal(8, Program.Health("Red"));
+        Assert.Equal(8, Program.Health("Blue"));
+        Assert.True(Program.Named("Red").transform.position.X < 1.5f);
+        Assert.Equal(6, Program.Named("Blue").transform.position.X, 3);
         Assert.True(Achievments.BoopTheSnoot);
     }
 
@@ -95,13 +89,13 @@ public class GameTests
         {
             Program.Feed("Cancel");
             Assert.Equal(0, Time.timeScale);
-            Assert.True(Get("TheMenu").activeSelf);
-            Assert.False(Get("Red").activeSelf || Get("Blue").activeSelf);
+            Assert.True(Program.Named("TheMenu").activeSelf);
+            Assert.False(Program.Named("Red").activeSelf || Program.Named("Blue").activeSelf);
             Program.Feed("");
             Program.Feed(resume);
             Assert.Equal(1, Time.timeScale);
-            Assert.False(Get("TheMenu").activeSelf);
-            Assert.True(Get("Red").activeSelf && Get("Blue").activeSelf);
+            Assert.False(Program.Named("TheMenu").activeSelf);
+            Assert.True(Program.Named("Red").activeSelf && Program.Named("Blue").activeSelf);
             Program.Feed("");
         }
     }
@@ -112,16 +106,16 @@ public class GameTests
         Program.Feed("10: Horizontal1=1");
         Program.Feed("R");
         Assert.Equal("Arena", Scene);
-        Assert.Equal(-4, Get("Red").transform.position.X);
+        Assert.Equal(-4, Program.Named("Red").transform.position.X);
     }
 
     [Fact]
     public void SceneButtonsChangeReloadAndQuit()
     {
-        var red = Get("Red");
+        var red = Program.Named("Red");
         Program.Feed("Cancel");
         Program.Feed("click Restart");
-        Assert.NotSame(red, Get("Red"));
+        Assert.NotSame(red, Program.Named("Red"));
         Program.Feed("Cancel");
         Program.Feed("click Menu");
         Assert.Equal("Menu", Scene);
@@ -173,7 +167,7 @@ public class GameTests
             Program.Feed("3:");
         }
         Program.Feed("Fire1");
-        Assert.Equal(5, Bullets);
+        Assert.Equal(5, Program.Bullets);
         Assert.Empty(EventInstance.Started);
     }
 
@@ -186,8 +180,8 @@ public class GameTests
         Program.Feed("100:");
         Program.Feed("Cancel");
         Program.Feed("148:");
-        Assert.Equal(1, Bullets);
+        Assert.Equal(1, Program.Bullets);
         Program.Feed("");
-        Assert.Equal(0, Bullets);
+        Assert.Equal(0, Program.Bullets);
     }
 }
