@@ -101,10 +101,7 @@ public class GameObject : Object
     {
         component.gameObject = this;
         Components.Add(component);
-        if (transform != null && activeInHierarchy && !Engine.Loading)
-        {
-            Engine.Wake(component);
-        }
+        Engine.Wake(component);
         return component;
     }
 
@@ -127,11 +124,8 @@ public class GameObject : Object
 
     internal void Wake()
     {
-        if (activeInHierarchy && !Engine.Loading)
-        {
-            Components.ToList().ForEach(Engine.Wake);
-            Engine.Objects.Where(o => o.transform.parent == transform && o._active).ToList().ForEach(o => o.Wake());
-        }
+        Components.ToList().ForEach(Engine.Wake);
+        Engine.Objects.Where(o => o.transform.parent == transform && o._active).ToList().ForEach(o => o.Wake());
     }
 }
 
@@ -355,9 +349,10 @@ public static class Engine
         }
     }
 
+    // Awake and OnEnable for a script on an active object, once the scene is built.
     internal static void Wake(Component component)
     {
-        if (component is MonoBehaviour script)
+        if (component is MonoBehaviour script && script.gameObject.activeInHierarchy && !Loading)
         {
             if (!script.Awoken)
             {
