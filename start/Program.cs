@@ -88,7 +88,7 @@ public static class Program
         }
         if (Named("TheMenu") is { } menu)
         {
-            parts.Add($"bullets {Bullets}");
+            parts.Add($"bullets {Bullets.Count}");
             parts.Add($"pause menu {(menu.activeSelf ? "shown" : "hidden")}");
         }
         if (Engine.Selected != null)
@@ -105,7 +105,7 @@ public static class Program
     public static float Health(string plane) => Named(plane + "Slider").GetComponent<Slider>().value;
 
     // Pooled bullets in flight.
-    public static int Bullets => Engine.Objects.Count(o => o.activeSelf && o.GetComponent<Projectile>() != null);
+    public static List<GameObject> Bullets => Engine.Objects.Where(o => o.activeSelf && o.GetComponent<Projectile>() != null).ToList();
 
     // Sets a script's serialized fields, as the scene loader does: name, value, name, value...
     private static T Set<T>(T script, params object[] fields)

@@ -1,4 +1,3 @@
-using System.Linq;
 using FMOD.Studio;
 using UnityEngine;
 using UnityEngine.SceneManagement;
@@ -34,7 +33,7 @@ public class GameTests
     public void RedShootsBlue()
     {
         Program.Feed("Fire1");
-        var bullet = Engine.Objects.Single(o => o.activeSelf && o.GetComponent<Projectile>() != null);
+        var bullet = Assert.Single(Program.Bullets);
         Assert.Equal(Program.Named("RedFirePoint").transform.position, bullet.transform.position);
         Assert.Contains("event:/Shoot", EventInstance.Started);
         Program.Feed("70:");
@@ -167,7 +166,7 @@ public class GameTests
             Program.Feed("3:");
         }
         Program.Feed("Fire1");
-        Assert.Equal(5, Program.Bullets);
+        Assert.Equal(5, Program.Bullets.Count);
         Assert.Empty(EventInstance.Started);
     }
 
@@ -180,8 +179,8 @@ public class GameTests
         Program.Feed("100:");
         Program.Feed("Cancel");
         Program.Feed("148:");
-        Assert.Equal(1, Program.Bullets);
+        Assert.Single(Program.Bullets);
         Program.Feed("");
-        Assert.Equal(0, Program.Bullets);
+        Assert.Empty(Program.Bullets);
     }
 }
