@@ -16,6 +16,7 @@ public class EverythingGoes : MonoBehaviour
 
     IEnumerator Start()
     {
+        StartCoroutine(AutoSkip());
         // Realtime wait, so the delay still runs when time scale is zero.
         yield return new WaitForSecondsRealtime(_waitTime);
         _itsTime = true;
@@ -26,12 +27,6 @@ public class EverythingGoes : MonoBehaviour
         if (Input.anyKeyDown && _itsTime)
         {
             LoadScene();
-        }
-        else 
-        {
-            // Starts a new ten second coroutine on every frame without a qualifying key press, so
-            // loads keep firing each frame once the first ten seconds pass.
-            StartCoroutine(AutoSkip());
         }
         
     }

@@ -39,7 +39,10 @@ public class FixItFelix : MonoBehaviour
             _moveScript.enabled = false;
             _shoot.enabled = false;
             _rb2D.gravityScale = 1f;
-            _eventInstance.start();
+            if (Input.GetButtonDown(_fixItButton))
+            {
+                _eventInstance.start();
+            }
             
         }
         else
@@ -49,8 +52,7 @@ public class FixItFelix : MonoBehaviour
             // Restores the gravity that Movement applies at start; changing either value alone
             // leaves them out of step.
             _rb2D.gravityScale = _moveScript._gravity;
-            // Runs on every frame the button is not held, including the frames after release.
-            _eventInstance.release();
+            _eventInstance.stop(FMOD.Studio.STOP_MODE.ALLOWFADEOUT);
         }
     }
 }

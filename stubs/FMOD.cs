@@ -1,5 +1,6 @@
 // Stand-in for FMOD Studio's Unity integration (FMODUnity, FMOD.Studio), which cannot be had here and
-// has no audio device to play on: an event instance keeps its path, and start() records that it started.
+// has no audio device to play on: an event instance keeps its path, start() records that it started,
+// and release() ends it.
 using System;
 using System.Collections.Generic;
 
@@ -17,20 +18,35 @@ namespace FMODUnity
 
 namespace FMOD.Studio
 {
-    public struct EventInstance
+    public enum STOP_MODE
+    {
+        ALLOWFADEOUT
+    }
+
+    public class EventInstance
     {
         /// <summary>
         /// The paths of the events started, in order, for the host to print and clear.
         /// </summary>
         public static readonly List<string> Started = new();
         private readonly string _path;
+        private bool _released;
 
         public EventInstance(string path) => _path = path;
 
-        public void start() => Started.Add(_path);
+        // A released instance is an invalid handle, so starting it plays nothing.
+        public void start()
+        {
+            if (!_released)
+            {
+                Started.Add(_path);
+            }
+        }
 
-        public void release()
+        public void stop(STOP_MODE mode)
         {
         }
+
+        public void release() => _released = true;
     }
 }

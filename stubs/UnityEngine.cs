@@ -285,7 +285,7 @@ public class WaitForSecondsRealtime : WaitForSeconds
     }
 }
 
-internal class Routine
+public class Routine
 {
     public MonoBehaviour Owner;
     public IEnumerator Body;
@@ -303,7 +303,7 @@ public static class Engine
     public static Button Selected;
     public static bool Quit;
     internal static bool Loading;
-    internal static readonly List<Routine> Routines = new();
+    public static readonly List<Routine> Routines = new();
     private static HashSet<(Collider2D, Collider2D)> _touching = new();
     internal static int Next = -1;
 

@@ -60,6 +60,7 @@ public class GameTests
         Program.Feed("Fire2");
         Program.Feed("70:");
         Assert.Contains("gravity 1 health 9.36 Vertical 0 ManDown False Movement False Shooting False", Program.Feed("10: Fix1"));
+        Assert.Contains("event:/Fix", EventInstance.Started);
         Assert.Contains("gravity 1.5 health 9.40 Vertical 0 ManDown False Movement True Shooting True", Program.Feed(""));
     }
 
@@ -153,6 +154,7 @@ public class GameTests
         Assert.Equal("Credits", Scene);
         Program.Feed("500:");
         Assert.Equal("Credits", Scene);
+        Assert.Single(Engine.Routines);
         Program.Feed("");
         Assert.Equal("Menu", Scene);
     }
