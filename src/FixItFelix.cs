@@ -26,6 +26,11 @@ public class FixItFelix : MonoBehaviour
         _eventInstance = RuntimeManager.CreateInstance(_audioClip);
     }
 
+    void OnDestroy()
+    {
+        _eventInstance.release();
+    }
+
     // Update is called once per frame
     void Update()
     {

@@ -24,6 +24,11 @@ public class Health : MonoBehaviour
         _animator = GetComponent<Animator>();
     }
 
+    void OnDestroy()
+    {
+        _eventInstance.release();
+    }
+
     void Update()
     {
         // The slider is expected to span zero to ten so it matches life directly.

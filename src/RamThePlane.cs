@@ -19,6 +19,11 @@ public class RamThePlane : MonoBehaviour
         _eventInstance = RuntimeManager.CreateInstance(_audioClip);
     }
 
+    void OnDestroy()
+    {
+        _eventInstance.release();
+    }
+
     private void OnCollisionEnter2D(Collision2D other) 
     {
         

@@ -17,6 +17,11 @@ public class Shooting : MonoBehaviour
         _eventInstance = RuntimeManager.CreateInstance(_audioClip);
     }
 
+    void OnDestroy()
+    {
+        _eventInstance.release();
+    }
+
     void Update()
     {
         if (Input.GetButtonDown(_fireButton))

@@ -23,7 +23,7 @@ namespace FMOD.Studio
         ALLOWFADEOUT
     }
 
-    public class EventInstance
+    public struct EventInstance
     {
         /// <summary>
         /// The paths of the events started, in order, for the host to print and clear.

@@ -309,6 +309,7 @@ public static class Engine
 
     public static void Load(int buildIndex)
     {
+        Objects.ForEach(o => Send(o, "OnDestroy"));
         Objects.Clear();
         Routines.Clear();
         _touching.Clear();
