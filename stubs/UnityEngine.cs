@@ -401,7 +401,7 @@ public static class Engine
         foreach (var body in Active<Rigidbody2D>())
         {
             body.velocity.y -= 9.81f * body.gravityScale * Step;
-            body.transform.position += (Vector3)(body.velocity * Step);
+            body.transform.position += body.velocity * Step;
         }
         var colliders = Active<Collider2D>();
         var touching = colliders.SelectMany((a, i) => colliders.Skip(i + 1).Where(b => Overlap(a, b)).Select(b => (a, b))).ToHashSet();
@@ -422,5 +422,5 @@ public static class Engine
     }
 
     private static void Enter(Collider2D self, Collider2D other, bool trigger) => Send(self.gameObject,
-        trigger ? "OnTriggerEnter2D" : "OnCollisionEnter2D", trigger ? (object)other : new Collision2D { gameObject = other.gameObject });
+        trigger ? "OnTriggerEnter2D" : "OnCollisionEnter2D", trigger ? other : new Collision2D { gameObject = other.gameObject });
 }
