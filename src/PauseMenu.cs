@@ -37,15 +37,15 @@ public class PauseMenu : MonoBehaviour
     /// Sets time scale, menu visibility and the paused flag together, and makes the planes active
     /// only when not paused.
     /// </summary>
-    void Pausing(int _time, bool _theBool, bool _theOtherBool)
+    void Pausing(int _time, bool _paused, bool _playersActive)
     {
         Time.timeScale = _time;
-        _theMenu.SetActive(_theBool);
-        _isPaused = _theBool;
+        _theMenu.SetActive(_paused);
+        _isPaused = _paused;
 
         // Planes are deactivated while paused so their input scripts stop running.
-        _player1.SetActive(_theOtherBool);
-        _player2.SetActive(_theOtherBool);
+        _player1.SetActive(_playersActive);
+        _player2.SetActive(_playersActive);
     }
 
 
